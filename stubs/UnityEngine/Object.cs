@@ -82,6 +82,13 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() where T : class
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components) if (c is T t && !c.destroyed) found.Add(t);
+            return found.ToArray();
+        }
+
         public T AddComponent<T>() where T : Component
         {
             T c = Activator.CreateInstance<T>();
