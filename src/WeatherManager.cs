@@ -246,7 +246,7 @@ public class WeatherManager : MonoBehaviour
             if (playerCameraTarget.transform.position.x > -121.4)
             {
                 // Left Side.
-                randomChoice = Random.Range(0, (balanceBeamSpwnPosArray.Length / 2) - 1);
+                randomChoice = Random.Range(0, balanceBeamSpwnPosArray.Length / 2);
             }
             else
             {
@@ -303,7 +303,7 @@ public class WeatherManager : MonoBehaviour
             if (playerCameraTarget.transform.position.x > -121.4)
             {
                 // Left Side.
-                randomChoice = Random.Range(0, (balanceBeamSpwnPosArray.Length / 2) - 1);
+                randomChoice = Random.Range(0, balanceBeamSpwnPosArray.Length / 2);
             }
             else
             {
