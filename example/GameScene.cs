@@ -99,7 +99,7 @@ public class GameScene
         // Cameras.
         GameObject mainCamera = Obj("GameplayCamera", null, "MainCamera");
         mainCamera.AddComponent<KGFOrbitCam>();
-        mainCamera.AddComponent<FollowTarget>();
+        mainCamera.AddComponent<FollowTarget>().offset = new Vector3(0, 2, -8);
         mainCamera.AddComponent<MyCameraController>();
         GameObject titlePath = Obj("TitleCameraAndPath", null, "PathCamera");
         Obj("TitleCameraPath", titlePath).AddComponent<CameraPathAnimator>().isPlaying = true;
