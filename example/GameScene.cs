@@ -64,11 +64,10 @@ public class GameScene
 
     static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 
-    static ParticleSystem Particles(string name, GameObject parent, float rate, bool emission = true)
+    static ParticleSystem Particles(string name, GameObject parent, float rate)
     {
         ParticleSystem p = Obj(name, parent).AddComponent<ParticleSystem>();
         p.emissionRate = rate;
-        p.enableEmission = emission;
         return p;
     }
 
@@ -170,8 +169,8 @@ public class GameScene
         GameObject exitButton = Picture("ExitButton", exitGroup);
 
         // Title scene effects and sounds.
-        sm.SprayLeft = Particles("SprayLeft", null, 50, false);
-        sm.SprayRight = Particles("SprayRight", null, 50, false);
+        sm.SprayLeft = Particles("SprayLeft", null, 0);
+        sm.SprayRight = Particles("SprayRight", null, 0);
         sprayEvents = titlePath.AddComponent<MyCPECallRecieve>();
         sprayEvents.SprayLeft = sm.SprayLeft;
         sprayEvents.SprayRight = sm.SprayRight;

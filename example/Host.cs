@@ -120,7 +120,7 @@ public class Host
             }
             foreach (ParticleSystem p in o.GetComponents<ParticleSystem>())
                 if (p.enableEmission && (p.isPlaying || p.emissionRate > 0))
-                    s.AppendLine("particles " + o.name + " rate " + F(p.emissionRate));
+                    s.AppendLine("particles " + o.name + (p.isPlaying ? " playing" : " rate " + F(p.emissionRate)));
             foreach (Renderer r in o.GetComponents<Renderer>())
                 if (r.enabled) s.AppendLine("model " + o.name + (o.transform.parent ? " in " + o.transform.parent.name : "")
                     + (r.material ? " color alpha " + F(r.material.color.a) : ""));
