@@ -88,7 +88,7 @@ namespace UnityEngine
 
         static void Begin(Behaviour b)
         {
-            if (b.started) return;
+            if (b.started || b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy) return;
             b.started = true;
             Call(b, "Start", null);
         }
