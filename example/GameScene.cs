@@ -200,13 +200,12 @@ public class GameScene
         sm.platinumRewardTime = 45;
         string[] medals = { "Bronze", "Silver", "Gold", "Platinum" };
         GameObject[] reward = new GameObject[4], display = new GameObject[4], notice = new GameObject[4];
-        GameObject offScreen = Obj("MedalsOffScreen");
-        offScreen.transform.position = new Vector3(0, -1000, 0);
+        GameObject offScreen = Obj("MedalsOffScreen", null, null, false);
         for (int i = 0; i < 4; i++)
         {
             reward[i] = Model(medals[i] + "Reward");
             display[i] = Model(medals[i] + "RewardDisplay");
-            // The notification moves the medal itself in front of the gameplay camera.
+            // Kept out of sight until the notification moves the medal itself in front of the gameplay camera.
             notice[i] = Obj(medals[i] + "MedalNoRibbon", offScreen);
             notice[i].AddComponent<MeshRenderer>();
         }
