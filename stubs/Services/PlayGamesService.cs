@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class PlayGamesService
 {
-	public readonly HashSet<string> achievements = new HashSet<string>();
+	readonly HashSet<string> achievements = new HashSet<string>();
 	readonly Dictionary<string, long> bestScores = new Dictionary<string, long>();
 
 	public void UnlockAchievement(string id)

@@ -153,7 +153,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; private set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
 
         internal virtual void Attach(GameObject go)
         {
@@ -168,7 +168,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
-        public T GetComponentInParent<T>() where T : class { return gameObject.GetComponentInParent<T>(); }
         public AudioSource audio { get { return gameObject.audio; } }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public Renderer renderer { get { return gameObject.renderer; } }
@@ -234,11 +233,7 @@ namespace UnityEngine
             set { localRotation = parentTransform ? Quaternion.Inverse(parentTransform.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
