@@ -104,6 +104,13 @@ public class Host
             + (AudioListener.pause ? ", audio paused" : ""));
         s.AppendLine("cameras: " + string.Join(", ", live.Where(o => o.tag.EndsWith("Camera")).Select(o => o.name))
             + string.Join("", live.SelectMany(o => o.GetComponents<CameraPathAnimator>()).Where(p => p.isPlaying).Select(p => ", " + p.name + " playing")));
+        PlayerController player = GameObject.FindGameObjectWithTag("Player")?.GetComponent<PlayerController>();
+        if (player)
+        {
+            float offset = player.transform.position.x - player.beamMiddleX;
+            s.AppendLine("player x " + F(player.transform.position.x) + ", " + F(Math.Abs(offset))
+                + (offset < 0 ? " left" : " right") + " of the middle");
+        }
         foreach (GameObject o in live)
         {
             foreach (TextMeshProUGUI t in o.GetComponents<TextMeshProUGUI>())

@@ -6,7 +6,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        string saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "balance-game");
+        string saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "balance-game");
         Directory.CreateDirectory(saves);
         Host host = new Host(saves, Array.IndexOf(args, "--keyboard") >= 0, Array.IndexOf(args, "--debug") >= 0);
         string line;
