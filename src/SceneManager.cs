@@ -1338,28 +1338,28 @@ public class SceneManager : MonoBehaviour {
 		// A key that does not exist leaves the field at its inspector value, so a fresh install
 		// starts from those defaults.
 		if (ES2.Exists("NumOfPlays")) {
-			numOfPlays = ES2.Load<int>("NumOfPlays");
+			numOfPlays = ES2.Load<int>("NumOfPlays?encrypt=true");
 		}		
 		if (ES2.Exists("BestTime")) {
-			bestTime = ES2.Load<float>("BestTime");
+			bestTime = ES2.Load<float>("BestTime?encrypt=true");
 		}
 		if (ES2.Exists("BronzeReward")) {
-			bronzeRewardEarned = ES2.Load<int>("BronzeReward");
+			bronzeRewardEarned = ES2.Load<int>("BronzeReward?encrypt=true");
 		}
 		if (ES2.Exists("SilverReward")) {
-			silverRewardEarned = ES2.Load<int>("SilverReward");
+			silverRewardEarned = ES2.Load<int>("SilverReward?encrypt=true");
 		}
 		if (ES2.Exists("GoldReward")) {
-			goldRewardEarned = ES2.Load<int>("GoldReward");
+			goldRewardEarned = ES2.Load<int>("GoldReward?encrypt=true");
 		}
 		if (ES2.Exists("PlatinumReward")) {
-			platinumRewardEarned = ES2.Load<int>("PlatinumReward");
+			platinumRewardEarned = ES2.Load<int>("PlatinumReward?encrypt=true");
 		}		
 		if (ES2.Exists("PerseveranceReward")) {
-			perseveranceRewardEarned = ES2.Load<int>("PerseveranceReward");
+			perseveranceRewardEarned = ES2.Load<int>("PerseveranceReward?encrypt=true");
 		}	
 		if (ES2.Exists("RemoveAdsPurchased")) {
-			removeAdsPurchased = ES2.Load<int>("RemoveAdsPurchased");
+			removeAdsPurchased = ES2.Load<int>("RemoveAdsPurchased?encrypt=true");
 		}						
 	}
 

@@ -99,7 +99,7 @@ public class OtherJobTests : GameTest
         Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 0 }, new[] { sm.numOfPlays, sm.bronzeRewardEarned, sm.silverRewardEarned,
             sm.goldRewardEarned, sm.platinumRewardEarned, sm.perseveranceRewardEarned, sm.removeAdsPurchased });
         Assert.Equal(0f, sm.bestTime);
-        foreach (string key in Keys) Assert.Equal(0f, ES2.Load<float>(key));
+        foreach (string key in Keys) Assert.Equal(0f, ES2.Load<float>(key + "?encrypt=true"));
         Assert.True(Find<TimerMenuSystem>("Timer").firstPlay);
         Assert.Equal(0, EngineHost.SceneObjects.Count(o => o.name.EndsWith("RewardDisplay(Clone)")));
         Assert.Contains("Play Games: achievements and leaderboard reset", log.ToString());

@@ -54,7 +54,7 @@ public class TitleAndRoundTests : GameTest
     [Fact]
     public void J1_TitleScreenOnStart()
     {
-        ES2.Save(4, "NumOfPlays"); ES2.Save(12.5f, "BestTime"); ES2.Save(1, "BronzeReward");
+        ES2.Save(4, "NumOfPlays?encrypt=true"); ES2.Save(12.5f, "BestTime?encrypt=true"); ES2.Save(1, "BronzeReward?encrypt=true");
         Screen.sleepTimeout = SleepTimeout.SystemSetting;
         Start();
         string s = Run("show");
@@ -188,8 +188,8 @@ public class TitleAndRoundTests : GameTest
         Assert.Contains("text BestTime \"Best Time " + time + "\"", s);
         Assert.Contains("plays 1, best time " + time, s);
         Assert.Contains("score " + Math.Round(sm.bestTime * 1000) + " submitted", log.ToString());
-        Assert.Equal(1, ES2.Load<int>("NumOfPlays"));
-        Assert.Equal(sm.bestTime, ES2.Load<float>("BestTime"));
+        Assert.Equal(1, ES2.Load<int>("NumOfPlays?encrypt=true"));
+        Assert.Equal(sm.bestTime, ES2.Load<float>("BestTime?encrypt=true"));
         s = Run("wait 2", "show");
         Assert.Contains("image CutScenePanelTop alpha 1.00 fill 0.25", s);
         Assert.Contains("image HomeButton alpha 0.70", s);
@@ -369,7 +369,7 @@ public class TitleAndRoundTests : GameTest
         Die();
         string[] unlocked = log.ToString().Split('\n').Where(l => l.Contains("achievement unlocked")).ToArray();
         Assert.Equal(achievement == null ? new string[0] : new[] { "achievement_" + achievement }, unlocked.Select(l => l.Trim().Split(' ').Last()));
-        Assert.Equal(plays + 1, ES2.Load<int>("NumOfPlays"));
+        Assert.Equal(plays + 1, ES2.Load<int>("NumOfPlays?encrypt=true"));
     }
 
     [Fact]
@@ -381,7 +381,7 @@ public class TitleAndRoundTests : GameTest
         timer.playTime = 700;
         Run("touch left");
         Until(() => sm.sceneSequence == SS.StartOver);
-        Assert.Equal(600, ES2.Load<float>("BestTime"));
+        Assert.Equal(600, ES2.Load<float>("BestTime?encrypt=true"));
         Assert.Contains("text BestTime \"Best Time 10:00:00\"", Run("show"));
         Die(0, "replay");
         Assert.Equal(600, sm.bestTime);
@@ -455,7 +455,7 @@ public class TitleAndRoundTests : GameTest
     [InlineData(0f, false)][InlineData(0.5f, true)]
     public void BestTimeBannerNeedsAnEarlierRound(float saved, bool banner)
     {
-        if (saved > 0) { ES2.Save(saved, "BestTime"); Start(); }
+        if (saved > 0) { ES2.Save(saved, "BestTime?encrypt=true"); Start(); }
         Run("click play", "wait 3");
         Steer(1.5f);
         Assert.Equal(banner, timer.bestTimeDisplayObj.activeSelf);
