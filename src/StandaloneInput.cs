@@ -5,11 +5,11 @@ public class StandaloneInput : VirtualInput
 {
     /// <summary>
     /// Names listed in alwaysUseVirtual read the virtual axis. All other names go to Unity's
-    /// Input.GetAxis.
+    /// Input.GetAxisRaw when raw is asked for, else Input.GetAxis.
     /// </summary>
     public override float GetAxis(string name, bool raw)
     {
-        return alwaysUseVirtual.Contains(name) ? virtualAxes[name].GetValue : UnityEngine.Input.GetAxis(name);
+        return alwaysUseVirtual.Contains(name) ? virtualAxes[name].GetValue : raw ? UnityEngine.Input.GetAxisRaw(name) : UnityEngine.Input.GetAxis(name);
     }
 
 
