@@ -277,6 +277,7 @@ public class SceneManager : MonoBehaviour {
 	public GameObject CanvasAndroidBackButtonObj;
 	public Image AndroidExitGroupImage;
 	public CanvasGroup AndroidExitGroup;
+	private bool backButtonPausedAudio;	// Only audio that the exit prompt paused is resumed, so a mute stays.
 
 
 	public enum SceneSequence {
@@ -708,6 +709,7 @@ public class SceneManager : MonoBehaviour {
 			HOTween.To(AndroidExitGroup, 0.25f, new TweenParms().Prop("alpha", 1f).UpdateType(UpdateType.TimeScaleIndependentUpdate));
 			if (!AudioListener.pause) {
 				AudioListener.pause = true;
+				backButtonPausedAudio = true;
 			}
 		}
 	}
@@ -722,7 +724,10 @@ public class SceneManager : MonoBehaviour {
 		Time.timeScale = 1;
 		HOTween.To(AndroidExitGroupImage, 0.25f, new TweenParms().Prop("fillAmount", 0f).UpdateType(UpdateType.TimeScaleIndependentUpdate).OnComplete(DisableAndroidBackButtonCanvas));
 		HOTween.To(AndroidExitGroup, 0.25f, new TweenParms().Prop("alpha", 0f).UpdateType(UpdateType.TimeScaleIndependentUpdate));
-		AudioListener.pause = false;
+		if (backButtonPausedAudio) {
+			AudioListener.pause = false;
+			backButtonPausedAudio = false;
+		}
 	}
 	
 	private void DisableAndroidBackButtonCanvas() {
