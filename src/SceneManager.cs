@@ -1011,8 +1011,8 @@ public class SceneManager : MonoBehaviour {
 				foreach( Transform t in slaveRigidTransforms ){
 					// Rigidbody gravity already applies 1 g, so this adds only the extra
 					// (multiplier − 1) g. With gravityMultiplier 2 and gravity −9.81, the extra
-					// force is −9.81, for a total of −19.62.
-					t.rigidbody.AddForce( Physics.gravity * gravityMultiplier - Physics.gravity );
+					// acceleration is −9.81 whatever the bone's mass, for a total of −19.62.
+					t.rigidbody.AddForce( Physics.gravity * gravityMultiplier - Physics.gravity, ForceMode.Acceleration );
 					i++;
 				}
 			}

@@ -51,6 +51,7 @@ namespace UnityEngine
 
     public enum RigidbodyConstraints { None, FreezeAll }
     public enum CollisionDetectionMode { Discrete, Continuous }
+    public enum ForceMode { Force, Acceleration }
 
     public class Rigidbody : Component
     {
@@ -60,8 +61,9 @@ namespace UnityEngine
         public RigidbodyConstraints constraints;
         public CollisionDetectionMode collisionDetectionMode;
 
-        /// <summary>A force over one physics step changes the velocity of a body of unit mass.</summary>
-        public void AddForce(Vector3 force) { velocity = velocity + force * Time.fixedDeltaTime; }
+        /// <summary>An acceleration over one physics step changes the velocity. Bodies here keep no mass,
+        /// so a Force acts as on a body of unit mass.</summary>
+        public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force * Time.fixedDeltaTime; }
     }
 
     public class Collider : Component
