@@ -19,8 +19,8 @@ public class TimerMenuSystem : MonoBehaviour
     Color timerTxtColor = new Color(1f, 1f, 1f, 0f);
     Color bestTimeColor = new Color(0.38f, 0.59f, 1f, 0f);
     float finalTxtAlpha = 0.4f;
-    bool fadeText1 = true;
-    bool fadeText2 = true;
+    bool timerFadeInPending = true;
+    bool bestTimeFadeInPending = true;
     public bool firstPlay = true;
 
     GameObject sceneManagerObj;
@@ -66,8 +66,8 @@ public class TimerMenuSystem : MonoBehaviour
 
         textTimerClass.faceColor = timerTxtColor;
         playTime = 0f;
-        fadeText1 = true;
-        fadeText2 = true;
+        timerFadeInPending = true;
+        bestTimeFadeInPending = true;
         displayBestTime = false;
     }
 
@@ -75,22 +75,22 @@ public class TimerMenuSystem : MonoBehaviour
     {
         if (startTimer == true)
         {
-            // fadeText1 makes the fade-in start only once per run, on the first frame after
-            // StartTimer.
-            if (fadeText1 == true)
+            // timerFadeInPending makes the fade-in start only once per run, on the first frame
+            // after StartTimer.
+            if (timerFadeInPending == true)
             {
                 timerTxtColorToUse = timerTxtColor;
                 StartCoroutine("TextFadeIn");
-                fadeText1 = false;
+                timerFadeInPending = false;
             }
-            else if ( (playTime > thisBestTime) && (fadeText2 == true) && !firstPlay)
+            else if ( (playTime > thisBestTime) && (bestTimeFadeInPending == true) && !firstPlay)
             {
-                // firstPlay keeps this from running on the opening run. fadeText2 limits it to
-                // once per run. The timer fades in again from alpha 0 in the best-time colour.
+                // firstPlay keeps this from running on the opening run. bestTimeFadeInPending limits
+                // it to once per run. The timer fades in again from alpha 0 in the best-time colour.
                 displayBestTime = true;
                 timerTxtColorToUse = bestTimeColor;
                 StartCoroutine("TextFadeIn");
-                fadeText2 = false;
+                bestTimeFadeInPending = false;
             }
 
 
@@ -133,8 +133,8 @@ public class TimerMenuSystem : MonoBehaviour
         sceneManagerClass.currentTime = playTime;
         difficultyManagerClass.gameTimerIsOn = false;
         difficultyManagerClass.spawnDebrisOn = false;
-        fadeText1 = true;
-        fadeText2 = true;
+        timerFadeInPending = true;
+        bestTimeFadeInPending = true;
         startTimer = false;
         firstPlay = false;
         displayBestTime = false;
