@@ -1007,13 +1007,11 @@ public class SceneManager : MonoBehaviour {
 				}
 			} else {
 				//do gravity
-				int i = 0;
 				foreach( Transform t in slaveRigidTransforms ){
 					// Rigidbody gravity already applies 1 g, so this adds only the extra
 					// (multiplier − 1) g. With gravityMultiplier 2 and gravity −9.81, the extra
 					// acceleration is −9.81 whatever the bone's mass, for a total of −19.62.
 					t.rigidbody.AddForce( Physics.gravity * gravityMultiplier - Physics.gravity, ForceMode.Acceleration );
-					i++;
 				}
 			}
 		}
@@ -1108,7 +1106,6 @@ public class SceneManager : MonoBehaviour {
 		}
 		
 		//set the properties on the slaves
-		int j = 0;
 		foreach( Transform t in slaveRigidTransforms ){						
 			t.rigidbody.useGravity = useGravity;
 			t.rigidbody.angularDrag = angularDrag;
@@ -1116,8 +1113,6 @@ public class SceneManager : MonoBehaviour {
 			t.rigidbody.maxAngularVelocity = maxAngularVelocity;
 			
 			t.rigidbody.isKinematic = false;
-						
-			j++;
 		}
 
 		// The corpse stays hidden and simulated, but it never receives velocities until GoRagdoll
@@ -1132,13 +1127,11 @@ public class SceneManager : MonoBehaviour {
 		
 		ragdolled = true;
 		
-		int a = masterTransforms.Length;
-
 		int b = 0;
 		
 		// The index b advances only on rigid bones, in the same order RagdollSetup used. That
 		// keeps slaveRigidTransforms[b] matched to masterRigidVelocities[b].
-		for(int i = 0; i < a; i++){
+		for(int i = 0; i < masterTransforms.Length; i++){
 			//position the ragdoll to match the pose of the corpse
 			slaveTransforms[ i ].position = masterTransforms[ i ].position;
 			slaveTransforms[ i ].rotation = masterTransforms[ i ].rotation;
@@ -2149,8 +2142,6 @@ public class SceneManager : MonoBehaviour {
 		displayRankTeletypeOn = true;
 		textMeshProDisplayPlayerRankClass.outlineColor = new Color(0,0,0,1);
 		textMeshProDisplayPlayerRankClass.faceColor = new Color(1,1,1,.7f);
-		// The final string is formatted but only the rank is shown.
-		string final = vp_TimeUtility.TimeToString(bestTime, false, true, true, false, true, false, ':');
 		textMeshProDisplayPlayerRankClass.SetText("LeaderBoard Rank: " + score.rank, 0f);
 		StartCoroutine("DisplayPlayerRankTeleType");
 	}
@@ -2162,7 +2153,6 @@ public class SceneManager : MonoBehaviour {
 		displayRankTeletypeOn = true;
 		textMeshProDisplayPlayerRankClass.outlineColor = new Color(0,0,0,1);
 		textMeshProDisplayPlayerRankClass.faceColor = new Color(1,1,1,.7f);
-		string final = vp_TimeUtility.TimeToString(bestTime, false, true, true, false, true, false, ':');
 		textMeshProDisplayPlayerRankClass.SetText("LeaderBoard Rank: " + score.rank, 0f);
 		StartCoroutine("DisplayPlayerRankTeleType");
 	}
