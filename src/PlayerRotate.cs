@@ -13,11 +13,10 @@ public class PlayerRotate : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Reads the beam's rotation each frame, but logs it only in development builds.
-        Quaternion rotTemp = beam.transform.rotation;
+        // Logs the beam's rotation each frame, in development builds only.
         if (Debug.isDebugBuild)
         {
-            Debug.Log(rotTemp);
+            Debug.Log(beam.transform.rotation);
         }
     }
 }

@@ -167,7 +167,7 @@ public class WeatherManager : MonoBehaviour
                 {
                     // Only counts while no ball is active, so a new strike cannot be rolled during
                     // a running one.
-                    killerLightningTimer += Time.deltaTime * 1;
+                    killerLightningTimer += Time.deltaTime;
 
                     // The timer keeps growing while the game timer is off, so the first frame it
                     // comes on gets a roll at once.
@@ -191,7 +191,7 @@ public class WeatherManager : MonoBehaviour
             else
             {
                 // Snow storm.
-                killerSnowBallTimer += Time.deltaTime * 1;
+                killerSnowBallTimer += Time.deltaTime;
 
                 // Unlike lightning, nothing blocks this timer while a snow ball is in flight.
                 if(killerSnowBallTimer >= difficultyManagerClass.snowBallInterval &&
@@ -441,7 +441,7 @@ public class WeatherManager : MonoBehaviour
             windAudioSource.Stop();
         }
 
-        // Leaving 4 here lets Update and StormChanceCalcInGame treat the storm as over.
+        // Moving off 4 here lets Update and StormChanceCalcInGame treat the storm as over.
         weatherManagerPattern = 1;
         // Storm pause. We need a break between storms to allow the ice to freeze properly.
         difficultyManagerClass.stormPause = false;
